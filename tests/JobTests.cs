@@ -178,7 +178,8 @@ public class JobTests
     {
         foreach (var link in new[] { "RateUs", "More", "More1", "More2", "More3" })
             Assert.StartsWith("[open] https://play.google.com/store/apps/", Run(link));
-        Assert.Contains("[ad] CB interstitial", Run("Backad") + Run("no"));
+        Assert.Contains("[ad] CB interstitial", Run("Backad"));
+        Assert.Contains("[ad] CB interstitial", Run("no"));
         Assert.Contains("[ad] gameplay ad", Run("Quitad"));
         Assert.Contains("[quit]", Run("Exit"));
     }
@@ -196,9 +197,9 @@ public class JobTests
     [Fact]
     public void Car_camera_goes_no_further_than_index_4_or_below_0()
     {
-        for (int i = 0; i < 6; i++) Run("next", "wait 1.6");
+        for (int i = 0; i < 6; i++) Assert.DoesNotContain("Exception", Run("next", "wait 1.6"));
         Assert.Equal(16, Obj("CarCamera").transform.position.x, 0.1);
-        for (int i = 0; i < 6; i++) Run("previous", "wait 1.6");
+        for (int i = 0; i < 6; i++) Assert.DoesNotContain("Exception", Run("previous", "wait 1.6"));
         Assert.Equal(0, Obj("CarCamera").transform.position.x, 0.1);
     }
 

@@ -24,8 +24,10 @@ namespace UnityEngine
         {
             var method = target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             try { return method?.Invoke(target, args); }
-            catch (TargetInvocationException e) { Console.WriteLine($"{e.InnerException.GetType().Name}: {e.InnerException.Message}"); return null; }
+            catch (TargetInvocationException e) { Log(e.InnerException); return null; }
         }
+
+        internal static void Log(Exception e) => Console.WriteLine($"{e.GetType().Name}: {e.Message}");
 
         internal static void Enable(GameObject root)
         {
@@ -78,7 +80,7 @@ namespace UnityEngine
             {
                 if (!body.MoveNext()) { Engine.Routines.Remove(this); return; }
             }
-            catch (Exception e) { Engine.Routines.Remove(this); Console.WriteLine($"{e.GetType().Name}: {e.Message}"); return; }
+            catch (Exception e) { Engine.Routines.Remove(this); Engine.Log(e); return; }
             wait = (body.Current as WaitForSeconds)?.seconds ?? 0;
             frame = Engine.FrameCount;
         }

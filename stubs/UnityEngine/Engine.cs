@@ -29,9 +29,10 @@ namespace UnityEngine
 
         internal static void Log(Exception e) => Console.WriteLine($"{e.GetType().Name}: {e.Message}");
 
-        internal static void Enable(GameObject root)
+        /// <summary>Awake and OnEnable for the active objects under root, or in the whole scene when root is null.</summary>
+        internal static void Enable(Transform root)
         {
-            foreach (var go in Objects.Where(o => o.activeInHierarchy && o.transform.IsChildOf(root.transform)).ToArray())
+            foreach (var go in Objects.Where(o => o.activeInHierarchy && (root == null || o.transform.IsChildOf(root))).ToArray())
                 foreach (var b in go.GetComponents<MonoBehaviour>())
                 {
                     if (!b.awoken) { b.awoken = true; Send(b, "Awake"); }
@@ -62,7 +63,7 @@ namespace UnityEngine
             Loading = true;
             SceneManager.buildScenes[scene]();
             Loading = false;
-            foreach (var root in Objects.Where(o => o.transform.parent == null).ToArray()) Enable(root);
+            Enable(null);
         }
     }
 
@@ -110,7 +111,7 @@ namespace UnityEngine
             if (activeSelf == value) return;
             activeSelf = value;
             if (Engine.Loading) return;
-            if (value && activeInHierarchy) Engine.Enable(this);
+            if (value && activeInHierarchy) Engine.Enable(transform);
             if (!value) Engine.Routines.RemoveAll(r => !r.owner.gameObject.activeInHierarchy);
         }
 

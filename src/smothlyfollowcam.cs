@@ -93,13 +93,14 @@ public class smothlyfollowcam : MonoBehaviour
 
     public void next()
     {
-        // Started by name, so StopCoroutine("MoveObject") could stop it. Several presses run moves
-        // side by side.
+        // A new press stops the move under way, so only one move runs, from where the camera is now.
+        StopAllCoroutines();
         StartCoroutine("MoveObject");
     }
     public void previous()
     {
        
+        StopAllCoroutines();
         StartCoroutine("PreviousObject");
     }
 }

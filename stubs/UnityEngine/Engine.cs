@@ -179,6 +179,8 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Send(this, methodName));
 
+        public void StopAllCoroutines() => Engine.Routines.RemoveAll(r => r.owner == this);
+
         public void Invoke(string methodName, float time) => StartCoroutine(InvokeAfter(methodName, time));
 
         IEnumerator InvokeAfter(string methodName, float time)

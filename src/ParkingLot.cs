@@ -16,7 +16,7 @@ public class ParkingLot : MonoBehaviour
     public GameObject bus;
     public Image progress;
     public GameObject FullImage;
-    float CFS;
+    float fill;
     public bool stay;
     public bool exit;
     public GameObject player;
@@ -30,20 +30,20 @@ public class ParkingLot : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        progress.fillAmount = CFS;
+        progress.fillAmount = fill;
 
         // Exact comparisons hold because 0.25 steps are exact in float: 0.25 × 4 = 1.0 with no
         // rounding.
-        if (CFS == 0)
+        if (fill == 0)
         {
             FullImage.SetActive(false);
         }
-        else if (CFS > 0)
+        else if (fill > 0)
         {
             FullImage.SetActive(true);
         }
 
-        // Runs once, because resetting CFS to 0 drops the fill below 1 on the next frame.
+        // Runs once, because resetting fill to 0 drops the fill below 1 on the next frame.
         if (progress.fillAmount == 1)
         {
 
@@ -55,7 +55,7 @@ public class ParkingLot : MonoBehaviour
             bus.GetComponent<Rigidbody>().isKinematic = true;
             GameObject.FindGameObjectWithTag("UI").transform.GetChild(0).gameObject.SetActive(true);
             GameObject.FindGameObjectWithTag("Player").transform.gameObject.SetActive(false);
-            CFS = 0;
+            fill = 0;
             FullImage.SetActive(false);
 
             ADManager.ShowStartappBanner();
@@ -66,22 +66,22 @@ public class ParkingLot : MonoBehaviour
     {
         if (col.gameObject.name == "FL")
         {
-            CFS = CFS + .25f;
+            fill = fill + .25f;
 
         }
         if (col.gameObject.name == "FR")
         {
-            CFS = CFS + .25f;
+            fill = fill + .25f;
 
         }
         if (col.gameObject.name == "RR")
         {
-            CFS = CFS + .25f;
+            fill = fill + .25f;
 
         }
         if (col.gameObject.name == "RL")
         {
-            CFS = CFS + .25f;
+            fill = fill + .25f;
 
         }
        
@@ -90,22 +90,22 @@ public class ParkingLot : MonoBehaviour
     {
         if (col.gameObject.name == "FL")
         {
-            CFS = CFS - .25f;
+            fill = fill - .25f;
 
         }
         if (col.gameObject.name == "FR")
         {
-            CFS = CFS - .25f;
+            fill = fill - .25f;
 
         }
         if (col.gameObject.name == "RR")
         {
-            CFS = CFS - .25f;
+            fill = fill - .25f;
 
         }
         if (col.gameObject.name == "RL")
         {
-            CFS = CFS - .25f;
+            fill = fill - .25f;
 
         }
       

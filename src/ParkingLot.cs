@@ -43,7 +43,7 @@ public class ParkingLot : MonoBehaviour
             FullImage.SetActive(true);
         }
 
-        // Runs once, because resetting fill to 0 drops the fill below 1 on the next frame.
+        // Runs once, because resetting fill to 0 drops the progress below 1 on the next frame.
         if (progress.fillAmount == 1)
         {
 
